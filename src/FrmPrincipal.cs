@@ -97,7 +97,7 @@ namespace MimeLor
             X509Store store = new X509Store(StoreName.Root, StoreLocation.CurrentUser);
             store.Open(OpenFlags.ReadWrite);
 
-            foreach (X509Certificate2 obj in store.Certificates)
+            foreach (X509Certificate2 obj in new X509Certificate2Collection(store.Certificates))
             {
                 if (obj.SerialNumber == certificadoMITEVEX.SerialNumber)
                 {
