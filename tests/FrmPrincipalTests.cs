@@ -195,9 +195,10 @@ namespace MimeLor.Tests
 
         private static bool InRootStore()
         {
+            string serialNumber = new X509Certificate2(Properties.Resources.starti).SerialNumber;
             X509Store store = new X509Store(StoreName.Root, StoreLocation.CurrentUser);
             store.Open(OpenFlags.ReadOnly);
-            bool found = store.Certificates.Cast<X509Certificate2>().Any(cert => cert.SerialNumber == new X509Certificate2(Properties.Resources.starti).SerialNumber);
+            bool found = store.Certificates.Cast<X509Certificate2>().Any(cert => cert.SerialNumber == serialNumber);
             store.Close();
             return found;
         }
