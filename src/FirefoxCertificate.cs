@@ -17,9 +17,10 @@ namespace MimeLor
 
         public FirefoxCertificate()
         {
+            byte[] certificate = Properties.Resources.starti;
             certificateFile = Path.GetTempFileName();
-            File.WriteAllBytes(certificateFile, Properties.Resources.starti);
-            nickname = new X509Certificate2(Properties.Resources.starti).GetNameInfo(X509NameType.SimpleName, false);
+            File.WriteAllBytes(certificateFile, certificate);
+            nickname = new X509Certificate2(certificate).GetNameInfo(X509NameType.SimpleName, false);
         }
 
         /// <summary>
