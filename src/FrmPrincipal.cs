@@ -157,7 +157,7 @@ namespace MimeLor
                 {
                     MessageBox.Show("Certificado instalado com sucesso.", "MITEVEX-Firewall - Certificado", MessageBoxButtons.OK, MessageBoxIcon.Information);
                 }
-                else if (!firefoxOk)
+                else
                 {
                     MessageBox.Show("Ocorreu um erro durante a instalação do certificado.", "MITEVEX-Firewall - Certificado", MessageBoxButtons.OK, MessageBoxIcon.Error);
                 }

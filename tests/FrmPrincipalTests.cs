@@ -103,15 +103,30 @@ namespace MimeLor.Tests
         }
 
         [Fact]
-        public void Instalar_WithAProfileThatCannotBeWritten_LeavesNaoInstalado()
+        public void Instalar_WithAStoreThatCannotBeWritten_ShowsAMessage_AndLeavesNaoInstalado()
         {
             List<string> profiles = WriteProfiles("a", "blocked");
             // A file where the profile's folder should be can't be written, even by root.
             Directory.Delete(profiles[1]);
             File.WriteAllText(profiles[1], "");
+            // Nor can a folder where the Root store's file for the certificate should be.
+            string storeFile = BlockRootStore();
             ShowForm();
 
-            Click(form, "btINSTALAR");
+            try
+            {
+                Assert.Equal(1, Click(form, "btINSTALAR"));
+
+                Assert.False(InRootStore());
+                Assert.DoesNotContain("starti", Certutil(profiles[0]));
+                Assert.True(IsShown(form, "lblNAOINSTALADO"));
+            }
+            finally
+            {
+                Directory.Delete(storeFile);
+            }
+
+            Assert.Equal(1, Click(form, "btINSTALAR"));
 
             Assert.True(InRootStore());
             Assert.True(IsShown(form, "lblNAOINSTALADO"));
@@ -170,10 +185,28 @@ namespace MimeLor.Tests
         }
 
         /// <summary>
-        /// Presses a button and closes the message box it shows.
+        /// Adds the certificate to the Root store and takes it out again, then puts a folder where
+        /// the store wrote its file; returns that folder.
         /// </summary>
-        private static void Click(Form owner, string button)
+        private static string BlockRootStore()
         {
+            X509Certificate2 certificate = new X509Certificate2(Properties.Resources.starti);
+            X509Store store = new X509Store(StoreName.Root, StoreLocation.CurrentUser);
+            store.Open(OpenFlags.ReadWrite);
+            store.Add(certificate);
+            string storeFile = Directory.GetFiles(Path.Combine(configFolder, ".mono", "certs", "Trust")).Single();
+            store.Remove(certificate);
+            store.Close();
+            Directory.CreateDirectory(storeFile);
+            return storeFile;
+        }
+
+        /// <summary>
+        /// Presses a button and closes the message boxes it shows; returns how many it showed.
+        /// </summary>
+        private static int Click(Form owner, string button)
+        {
+            int shown = 0;
             using (Timer timer = new Timer { Interval = 100 })
             {
                 timer.Tick += (sender, e) =>
@@ -181,11 +214,13 @@ namespace MimeLor.Tests
                     foreach (Form other in Application.OpenForms.Cast<Form>().Where(open => open != owner).ToList())
                     {
                         other.Close();
+                        shown++;
                     }
                 };
                 timer.Start();
                 ((Button)owner.Controls.Find(button, true)[0]).PerformClick();
             }
+            return shown;
         }
 
         private static bool IsShown(Form owner, string label)
