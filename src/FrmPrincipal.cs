@@ -78,7 +78,6 @@ namespace MimeLor
                 {
                     X509Certificate2 certaux = new X509Certificate2(Properties.Resources.starti);
                     store.Add(certaux);
-                    store.Close();
                 }
                 catch (Exception)
                 {
@@ -86,6 +85,7 @@ namespace MimeLor
                     verifica_CERT();
                 }
             }
+            store.Close();
         }
 
         /// <summary>
