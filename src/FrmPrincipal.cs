@@ -76,8 +76,7 @@ namespace MimeLor
             {
                 try
                 {
-                    X509Certificate2 certaux = new X509Certificate2(Properties.Resources.starti);
-                    store.Add(certaux);
+                    store.Add(new X509Certificate2(Properties.Resources.starti));
                 }
                 catch (Exception)
                 {
