@@ -182,7 +182,7 @@ namespace MimeLor
 
             if (windowsInstalled || firefoxInstalled)
             {
-                bool windowsRemoved = false;
+                bool windowsStillInstalled = false;
 
                 if (windowsInstalled)
                 {
@@ -190,15 +190,15 @@ namespace MimeLor
                     // verifica_CERT returns true while the certificate is still present, so the
                     // Firefox removal and the success message run only when the Windows removal
                     // took effect.
-                    windowsRemoved = verifica_CERT();
+                    windowsStillInstalled = verifica_CERT();
                 }
 
-                if (!windowsRemoved && firefoxInstalled)
+                if (!windowsStillInstalled && firefoxInstalled)
                 {
                     firefoxCertificate.RemoveCertificate();
                 }
 
-                if (!windowsRemoved)
+                if (!windowsStillInstalled)
                 {
                     MessageBox.Show("Certificado removido com sucesso.", "MITEVEX-Firewall - Certificado", MessageBoxButtons.OK, MessageBoxIcon.Information);
                 }
