@@ -76,7 +76,7 @@ namespace MimeLor
             {
                 try
                 {
-                    store.Add(new X509Certificate2(Properties.Resources.starti));
+                    store.Add(certificadoMITEVEX);
                 }
                 catch (Exception)
                 {
